@@ -144,6 +144,7 @@ public partial class gameManager : MonoBehaviour {
 		{
 			if(startCheckingWinner)
 			{
+				checkWinner();
 			}
 			if(isAnimating)
 			{
