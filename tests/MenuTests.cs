@@ -1,0 +1,110 @@
+using UnityEngine;
+using Xunit;
+
+public class MenuTests : Session
+{
+	[Fact]
+	public void M1_PanelsSlideBackAndEscapeOnTheExitPanelQuits()
+	{
+		Assert.Contains("centre: settingPanel", Run("click settings"));
+		Assert.Contains("centre: informationPanel", Run("click info"));
+		string o = Run("key escape");
+		Assert.Contains("centre: settingPanel", o);
+		Assert.Contains("sound audioManager: back", o);
+		Assert.Contains("centre: startPanel", Run("click settingsBack"));
+		Assert.Contains("centre: exitPanel", Run("key escape"));
+		Assert.Contains("centre: startPanel", Run("click exitBack"));
+		Run("click startBack");
+		Assert.Contains("(the game quits)", Run("key escape"));
+	}
+
+	[Fact]
+	public void M2_TheQuitButtonQuits()
+	{
+		Assert.Contains("(the game quits)", Run("click quitButton"));
+	}
+
+	[Fact]
+	public void M3_TheGraphicsSliderSetsTheLevelAndTheSparks()
+	{
+		Assert.Contains("gfxLabel: \"med\"", Run("slide gfx 0.5"));
+		Assert.Contains("gfxLabel: \"high\"", Run("slide gfx 1"));
+		Assert.Contains("gfxLabel: \"low\"", Run("slide gfx 0"));
+		Run("play 2", "cell 0 0", "cell 5 5");
+		string o = Run("cell 0 0");
+		Assert.Contains("explosion", o);
+		Assert.DoesNotContain("sparks", o);
+	}
+
+	[Fact]
+	public void M4_TheVolumeSlidersSetTheSources()
+	{
+		Assert.Contains("soundLabel: \"45%\"", Run("slide sound 0.456"));
+		Assert.Contains("click at 0.46", Run("click small"));
+		string o = Run("slide musicSlider 0.5");
+		Assert.Contains("volume music#0: 0.5", o);
+		Assert.Contains("volume audioManager#1: 0.15", o);
+	}
+
+	[Fact]
+	public void M5_TheMuteStateShowsAtTheStart()
+	{
+		Run("mute on");
+		string o = Run("menu");
+		Assert.Contains("button settingPanel/unmute: on", o);
+		Assert.DoesNotContain("settingPanel/mute:", o);
+		Assert.Contains("slider settingPanel/sound: 1 (off)", o);
+		Assert.Contains("is off", Run("slide sound 0.5"));
+	}
+
+	[Fact]
+	public void M7_TheReviewPromptCountsDownAndNeverKeepsItAway()
+	{
+		for(int i = 0; i < 4; i++) Assert.DoesNotContain("Never", Run("menu"));
+		Assert.Equal(0, PlayerPrefs.GetInt("ReviewInt", 5));
+		string o = Run("menu");
+		Assert.Contains("alpha Review/Never: 1", o);
+		Assert.Contains("hidden: Review", Run("click Hide"));
+		int again = PlayerPrefs.GetInt("ReviewInt", 5);
+		Run("menu");
+		Assert.InRange(PlayerPrefs.GetInt("ReviewInt", 5), 10, 19);
+		PlayerPrefs.SetInt("ReviewInt", 0);
+		Run("menu");
+		Assert.Contains("hidden: Review", Run("key escape"));
+		PlayerPrefs.SetInt("ReviewInt", 0);
+		Run("menu", "click Never");
+		Assert.Equal(-2, PlayerPrefs.GetInt("ReviewInt", 5));
+		Assert.DoesNotContain("Review", Run("menu"));
+		Assert.Equal(-1, again);
+	}
+
+	[Fact]
+	public void M8_TheRoomListFollowsTheServer()
+	{
+		Run("server off");
+		Assert.Contains("\"Couldn't connect\\nTrying again...\"", Run("menu"));
+		Run("server on");
+		Assert.Contains("\"Getting Rooms List\\nPlease wait...\" -> \"No rooms available\\nRefreshing again...\"", Run("wait 4"));
+		Run("players 7", "room Alpha 1 4");
+		string o = Run("room abcdefghijklmnopqrstuvwxyz1234 2 2");
+		Assert.Contains("\"Random Room\"", o);
+		Assert.Contains("\"1/4\"", o);
+		Assert.Equal("0007", Text("PlayersOnline"));
+		Run("row 1");
+		Assert.Equal("Alpha", GameObject.Find("gamePanel").transform.FindChild("Input").GetComponent<UIInput>().text);
+		Assert.Equal(1, GameObject.Find("glowSprite").GetComponent<UIWidget>().alpha);
+		Assert.Contains("glowSprite: 0", Run("wait 3.5"));
+	}
+
+	[Fact]
+	public void M9_TheIntroPlaysOncePerRunAndNotWhenMuted()
+	{
+		Assert.Contains("sound audioManager: intro at 0.3", game.first);
+		Assert.DoesNotContain("intro", Run("menu"));
+		Assert.Contains("slide", Run("click settings"));
+		Assert.Contains("back", Run("key escape"));
+		typeof(guiAudioManager).GetField("hooterPlayed", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, false);
+		Run("mute on");
+		Assert.DoesNotContain("intro", Run("menu"));
+	}
+}
