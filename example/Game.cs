@@ -173,10 +173,12 @@ public class Game
 	static string Path(GameObject g)
 	{
 		Transform p = g.transform.parent;
-		string name = g.name;
-		if(p != null && Enumerable.Range(0, p.childCount).Count(i => p.GetChild(i).name == g.name) > 1)
-			name += "#" + (Enumerable.Range(0, p.childCount).Where(i => p.GetChild(i).name == g.name).ToList().IndexOf(Enumerable.Range(0, p.childCount).First(i => p.GetChild(i) == g.transform)) + 1);
-		return p == null ? name : Path(p.gameObject) + "/" + name;
+		if(p == null) return g.name;
+		// Siblings of one name are told apart by their order: item#1, item#2.
+		int same = 0, index = 0;
+		for(int i = 0; i < p.childCount; i++)
+			if(p.GetChild(i).name == g.name && ++same > 0 && p.GetChild(i) == g.transform) index = same;
+		return Path(p.gameObject) + "/" + g.name + (same > 1 ? "#" + index : "");
 	}
 
 	static string Colour(Color c)
