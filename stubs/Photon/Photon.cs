@@ -79,7 +79,6 @@ public static class PhotonNetwork
 {
 	public static bool offlineMode;
 	public static PhotonPlayer player = new PhotonPlayer();
-	public static RoomInfo room;
 	internal static bool connecting, connected;
 
 	/// <summary>Oneself included, while connected.</summary>
