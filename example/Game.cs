@@ -22,7 +22,7 @@ public class Game
 		first = Settle(20);
 	}
 
-	public static string Help = "commands: play N | bot easy|hard | online ME N | menu | click NAME | cell X Y | key escape | type TEXT | slide NAME V | row N | server on|off | room NAME PLAYERS MAX | players N | remote P X Y | say P TEXT | mute on|off | wait S | quit";
+	public static string Help = "commands: play N | bot easy|hard | online ME N | menu | click NAME | cell X Y | key escape | type TEXT | slide NAME V | row N | server on|off | room NAME PLAYERS MAX | players N | remote P X Y | remote undo | say P TEXT | wait S | quit";
 
 	/// <summary>Runs one command and returns what the player would see change.</summary>
 	public string Run(string line)
@@ -88,12 +88,14 @@ public class Game
 		case "server": PhotonServer.reachable = w.Length > 1 && w[1] == "on"; break;
 		case "room": PhotonServer.OpenRoom(w.Length > 1 ? w[1] : "", Int(w, 2), Int(w, 3)); break;
 		case "players": PhotonServer.others = Int(w, 1); break;
-		case "remote": PhotonServer.Deliver("clickedPos", Int(w, 2), Int(w, 3), Int(w, 1)); break;
+		case "remote":
+			if(w.Length > 1 && w[1] == "undo") PhotonServer.Deliver("DoUndoOnline");
+			else PhotonServer.Deliver("clickedPos", Int(w, 2), Int(w, 3), Int(w, 1));
+			break;
 		case "say":
 			string text = w.Length > 2 ? rest.Substring(w[1].Length).Trim() : "";
 			PhotonServer.Deliver("makeChat", Int(w, 1), chat.turnToName[Clamp(Int(w, 1), 0, 7)], text);
 			break;
-		case "mute": mode.mute = w.Length > 1 && w[1] == "on"; return "mute " + (mode.mute ? "on" : "off") + " (shows at the next menu start)\n";
 		case "wait": wait = Float(w, 1); break;
 		case "quit": Application.Quit(); break;
 		default: return Help + "\n";

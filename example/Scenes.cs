@@ -75,9 +75,11 @@ public static class Scenes
 		// Off until there is a move to take back.
 		GameObject undoSmall = Button("undo", Obj("smallUndo", hud));
 		Add<undoScript>(undoSmall);
+		Add<PhotonView>(undoSmall);
 		undoSmall.GetComponent<UIButton>().isEnabled = false;
 		GameObject undoBig = Button("undo", Obj("bigUndo", hud));
 		Add<undoScript>(undoBig);
+		Add<PhotonView>(undoBig);
 		undoBig.GetComponent<UIButton>().isEnabled = false;
 		UILabel thinking = Label("thinking", hud, "", false);
 
@@ -188,7 +190,9 @@ public static class Scenes
 		Add<UISlider>(music);
 		Add<VolumeControl>(music, "isMusic", true, "label", Label("musicLabel", music, ""));
 		music.GetComponent<UISlider>().sliderValue = mode.musicVol;
-		Add<correctMuteButtonInit>(setting, "mute", Button("mute", setting), "unmute", Button("unmute", setting, false), "slider", sound);
+		GameObject mute = Button("mute", setting), unmute = Button("unmute", setting, false);
+		Add<correctMuteButtonInit>(setting, "mute", mute, "unmute", unmute, "slider", sound);
+		foreach(GameObject b in new GameObject[] { mute, unmute }) Add<muteButton>(b, "mute", mute, "unmute", unmute, "slider", sound);
 		string[] sizes = { "small", "medium", "large" };
 		for(int i = 0; i < 3; i++)
 		{
@@ -229,16 +233,4 @@ public static class Scenes
 		Add<UIButtonMessage>(parts[3], "target", review, "functionName", "Hide");
 		Add<ReviewPanelPopupManager>(review, "Components", parts, "OldReviewButton", rate, "NewReviewButton", rateNew);
 	}
-}
-
-/// <summary>
-/// Stand-in for the menu's panel buttons, whose scripts are not among the game's: a click slides
-/// one panel out and another in, as theirs would.
-/// </summary>
-public class panelOpener : MonoBehaviour
-{
-	public GameObject from, to;
-	public int dir;
-
-	void OnClick() { animationManager.startAnimation(from, to, dir); }
 }

@@ -4,7 +4,7 @@ using System.Collections;
 /// <summary>
 /// On the "undo" buttons. saveGame keeps what a move changes, and a click takes that move back, one
 /// step. Against the bot, a click while it thinks only asks for the undo (doUndo), and the bot then
-/// calls DoUndoSP instead of moving.
+/// calls DoUndoSP instead of moving. Online, the click goes to every player as DoUndoOnline.
 /// </summary>
 public class undoScript : MonoBehaviour {
 	public static int turnNum;
@@ -35,6 +35,9 @@ public class undoScript : MonoBehaviour {
 		GetComponent<UIButton>().isEnabled = false;
 		if(GameObject.Find("_SCRIPTS").GetComponent<turnManager>().sp) {
 			doUndo = true;
+		} else if(mode.online) {
+			// Sent to All, the sender included, like the moves.
+			GetComponent<PhotonView>().RPC("DoUndoOnline", PhotonTargets.All);
 		} else {
 			restore();
 		}
@@ -42,6 +45,14 @@ public class undoScript : MonoBehaviour {
 
 	public void DoUndoSP() {
 		doUndo = false;
+		restore();
+	}
+
+	/// <summary>
+	/// Every client saved the same state before the move, so each takes it back from its own.
+	/// </summary>
+	[RPC]
+	public void DoUndoOnline() {
 		restore();
 	}
 

@@ -168,6 +168,20 @@ public class BoardTests : Session
 	}
 
 	[Fact]
+	public void G10_AnUndoGoesToAllAndAnotherPlayersUndoArrives()
+	{
+		Run("online 1 3", "remote 0 0 0", "cell 4 4");
+		Assert.Contains("sent to all: DoUndoOnline()", Run("click undo"));
+		Assert.Equal(-1, Cell(4, 4).itsColor);
+		Assert.Equal("", Run("remote 2 8 5"));
+		Run("cell 4 4", "remote 2 8 5");
+		Assert.Contains("is off", Run("click undo"));
+		Run("remote undo");
+		Assert.Equal(-1, Cell(8, 5).itsColor);
+		Assert.Equal(2, Turns.turn);
+	}
+
+	[Fact]
 	public void G10_MovesOutOfTurnAreIgnored()
 	{
 		Run("online 1 2");

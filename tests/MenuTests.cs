@@ -47,14 +47,20 @@ public class MenuTests : Session
 	}
 
 	[Fact]
-	public void M5_TheMuteStateShowsAtTheStart()
+	public void M5_MuteSilencesTheGameAndShowsAtTheNextStart()
 	{
-		Run("mute on");
-		string o = Run("menu");
+		string o = Run("click mute");
+		Assert.Contains("shown: settingPanel/unmute", o);
+		Assert.Contains("hidden: settingPanel/mute", o);
+		Assert.Contains("slider settingPanel/sound: 1 (off)", o);
+		Assert.DoesNotContain("sound ", Run("click small", "play 2", "cell 0 0"));
+		o = Run("menu");
 		Assert.Contains("button settingPanel/unmute: on", o);
 		Assert.DoesNotContain("settingPanel/mute:", o);
-		Assert.Contains("slider settingPanel/sound: 1 (off)", o);
 		Assert.Contains("is off", Run("slide sound 0.5"));
+		Run("click unmute");
+		Assert.Contains("soundLabel: \"50%\"", Run("slide sound 0.5"));
+		Assert.Contains("click at 0.5", Run("click small"));
 	}
 
 	[Fact]
@@ -104,7 +110,7 @@ public class MenuTests : Session
 		Assert.Contains("slide", Run("click settings"));
 		Assert.Contains("back", Run("key escape"));
 		typeof(guiAudioManager).GetField("hooterPlayed", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, false);
-		Run("mute on");
+		Run("click mute");
 		Assert.DoesNotContain("intro", Run("menu"));
 	}
 }
