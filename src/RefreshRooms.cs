@@ -8,6 +8,7 @@ public class RefreshRooms : Photon.PunBehaviour
 	[SerializeField] GameObject item;
 	float t = 0;
 	List<GameObject> roomsObj;
+	RoomInfo[] rooms;
 	GameObject mouseDownObj;
 
 	[SerializeField] UIInput input;
@@ -62,8 +63,8 @@ public class RefreshRooms : Photon.PunBehaviour
 			}
 		}
 
-		// A room is selected only when press and release land on the same room item. Its name
-		// fills the input field.
+		// A room is selected only when press and release land on the same room item. Its room's
+		// name, not the shown one, fills the input field.
 		if(Input.GetMouseButtonUp(0))
 		{
 			RaycastHit rayHit;
@@ -72,7 +73,7 @@ public class RefreshRooms : Photon.PunBehaviour
 			if(rayHit.transform != null && roomsObj != null){
 				if(roomsObj.Contains(rayHit.transform.gameObject)){
 					if(mouseDownObj == rayHit.transform.gameObject){
-						input.text = rayHit.transform.GetChild(0).GetComponent<UILabel>().text;
+						input.text = rooms[roomsObj.IndexOf(rayHit.transform.gameObject)].name;
 						GameObject.Find("Glow").GetComponent<GlowBehaviour>().Glow(rayHit.transform.gameObject);
 					}
 				}
@@ -125,7 +126,7 @@ public class RefreshRooms : Photon.PunBehaviour
 			Destroy(roomList.transform.GetChild(i).gameObject);
 		}
 
-		RoomInfo[] rooms = PhotonNetwork.GetRoomList();
+		rooms = PhotonNetwork.GetRoomList();
 		if(rooms.Length == 0){
 
 			connectionMsg.text = "No rooms available\nRefreshing again...";

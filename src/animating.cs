@@ -32,21 +32,21 @@ public class animating : MonoBehaviour
 			onlineSprite.color = onlineBg;
 			onlineBg.a = 2 * (0.5f - t);
 			onlineLabel.color = onlineFg;
-			onlineBg.a = 2 * (0.5f - t);
+			onlineFg.a = 2 * (0.5f - t);
 			offlineSprite.color = offlineBg;
 			offlineBg.a = 2 * (0.5f - t);
 			offlineLabel.color = offlineFg;
-			offlineBg.a = 2 * (0.5f - t);
+			offlineFg.a = 2 * (0.5f - t);
 			t -= Time.deltaTime;
-			// When the fade ends, the sprite alphas are forced to 1.
+			// When the fade ends, the sprite and label alphas are forced to 1.
 			if(t <= 0){
 				onlineBg.a = 1;
 				onlineSprite.color = onlineBg;
-				onlineBg.a = 1;
+				onlineFg.a = 1;
 				onlineLabel.color = onlineFg;
 				offlineBg.a = 1;
 				offlineSprite.color = offlineBg;
-				offlineBg.a = 1;
+				offlineFg.a = 1;
 				offlineLabel.color = offlineFg;
 			}
 		}

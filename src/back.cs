@@ -23,12 +23,13 @@ public class back : MonoBehaviour {
 	
 	// Update is called once per frame
 	void Update () {
-		// A positive t blocks clicks every frame and restores them once it runs out.
+		// A positive t blocks clicks every frame and restores them once it runs out, unless the
+		// quit prompt is open.
 		if(t>0) {
 			t-=Time.deltaTime;
 			cm.canClick = false;
 			if(t<=0) {
-				cm.canClick = true;
+				cm.canClick = !wannaQuit;
 			}
 		}
 		// Escape toggles the quit prompt, but not while chat is open, where Escape is left to

@@ -96,8 +96,11 @@ public class MenuTests : Session
 		Assert.Contains("\"Random Room\"", o);
 		Assert.Contains("\"1/4\"", o);
 		Assert.Equal("0007", Text("PlayersOnline"));
+		UIInput input = GameObject.Find("gamePanel").transform.FindChild("Input").GetComponent<UIInput>();
+		Run("row 2");
+		Assert.Equal("abcdefghijklmnopqrstuvwxyz1234", input.text);
 		Run("row 1");
-		Assert.Equal("Alpha", GameObject.Find("gamePanel").transform.FindChild("Input").GetComponent<UIInput>().text);
+		Assert.Equal("Alpha", input.text);
 		Assert.Equal(1, GameObject.Find("glowSprite").GetComponent<UIWidget>().alpha);
 		Assert.Contains("glowSprite: 0", Run("wait 3.5"));
 	}
