@@ -39,7 +39,7 @@ public class Session
 public class BoardTests : Session
 {
 	[Fact]
-	public void G1_ABallGoesToAnEmptyOrOwnCellAndTheTurnPasses()
+	public void ABallGoesToAnEmptyOrOwnCellAndTheTurnPasses()
 	{
 		Run("play 2");
 		string o = Run("cell 4 3");
@@ -53,7 +53,7 @@ public class BoardTests : Session
 	}
 
 	[Fact]
-	public void G2_BurstRulesAtEdgeAndInside()
+	public void BurstRulesAtEdgeAndInside()
 	{
 		Run("play 2");
 		Run("cell 4 0", "cell 8 2", "cell 4 0", "cell 8 3");
@@ -70,7 +70,7 @@ public class BoardTests : Session
 	}
 
 	[Fact]
-	public void G2_ACornerBurstChainsAndCaptures()
+	public void ACornerBurstChainsAndCaptures()
 	{
 		Run("play 2", "cell 0 0", "cell 2 0", "cell 1 0", "cell 7 3", "cell 1 0", "cell 6 3");
 		string o = Run("cell 0 0; wait 3");
@@ -84,7 +84,7 @@ public class BoardTests : Session
 	}
 
 	[Fact]
-	public void G3_AColourWithNoBallsIsSkippedAndTheLastOneWins()
+	public void AColourWithNoBallsIsSkippedAndTheLastOneWins()
 	{
 		Run("play 3", "cell 0 0", "cell 1 0", "cell 2 0");
 		Assert.Contains("board lines: yellow", Run("cell 0 0"));
@@ -97,7 +97,7 @@ public class BoardTests : Session
 	}
 
 	[Fact]
-	public void G4_M6_TheSizeButtonsSetTheNextBoard()
+	public void TheSizeButtonsSetTheNextBoard()
 	{
 		Assert.Contains("click", Run("click small"));
 		Run("play 2");
@@ -114,7 +114,7 @@ public class BoardTests : Session
 	}
 
 	[Fact]
-	public void G5_UndoTakesBackAPlainMoveAndABurst()
+	public void UndoTakesBackAPlainMoveAndABurst()
 	{
 		Run("play 2", "cell 0 0", "cell 8 5");
 		Run("cell 3 3", "click undo");
@@ -128,7 +128,7 @@ public class BoardTests : Session
 	}
 
 	[Fact]
-	public void G8_EscapeShowsTheQuitPromptAndStopsTheBoard()
+	public void EscapeShowsTheQuitPromptAndStopsTheBoard()
 	{
 		Run("play 2");
 		Assert.Contains("shown: HUD/quit", Run("key escape"));
@@ -140,7 +140,7 @@ public class BoardTests : Session
 	}
 
 	[Fact]
-	public void G9_ChatRowsShiftAndEscapeClosesOnlyTheChat()
+	public void ChatRowsShiftAndEscapeClosesOnlyTheChat()
 	{
 		Run("online 0 2", "click chatButton");
 		for(int i = 1; i <= 7; i++) Run(i % 2 == 1 ? "type line " + i : "say 1 line " + i);
@@ -155,7 +155,7 @@ public class BoardTests : Session
 	}
 
 	[Fact]
-	public void G10_OnlineMovesGoOutAndArrive()
+	public void OnlineMovesGoOutAndArrive()
 	{
 		Run("online 0 2");
 		string o = Run("cell 2 2");
@@ -168,7 +168,7 @@ public class BoardTests : Session
 	}
 
 	[Fact]
-	public void G10_AnUndoGoesToAllAndAnotherPlayersUndoArrives()
+	public void AnUndoGoesToAllAndAnotherPlayersUndoArrives()
 	{
 		Run("online 1 3", "remote 0 0 0", "cell 4 4");
 		Assert.Contains("sent to all: DoUndoOnline()", Run("click undo"));
@@ -182,7 +182,7 @@ public class BoardTests : Session
 	}
 
 	[Fact]
-	public void G10_MovesOutOfTurnAreIgnored()
+	public void MovesOutOfTurnAreIgnored()
 	{
 		Run("online 1 2");
 		Assert.Equal("", Run("cell 2 2"));

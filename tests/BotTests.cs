@@ -14,7 +14,7 @@ public class BotTests : Session
 	}
 
 	[Fact]
-	public void G6_TheHardBotPlaysToTheEndAndShowsItsFace()
+	public void TheHardBotPlaysToTheEndAndShowsItsFace()
 	{
 		Run("click small", "bot hard");
 		string o = Run(MyMove());
@@ -29,7 +29,7 @@ public class BotTests : Session
 	}
 
 	[Fact]
-	public void G6_TheEasyBotPlaysOnlyItsOwnOrEmptyCells()
+	public void TheEasyBotPlaysOnlyItsOwnOrEmptyCells()
 	{
 		Run("bot easy");
 		for(int i = 0; i < 8; i++)
@@ -41,7 +41,7 @@ public class BotTests : Session
 	}
 
 	[Fact]
-	public void G6_TheHardBotBurstsIntoAFullCellOfTheOpponent()
+	public void TheHardBotBurstsIntoAFullCellOfTheOpponent()
 	{
 		Run("bot hard");
 		gameManager gm = GameObject.Find("_SCRIPTS").GetComponent<gameManager>();
@@ -55,7 +55,7 @@ public class BotTests : Session
 	}
 
 	[Fact]
-	public void G7_UndoWhileTheBotThinksTakesBackThePlayersMove()
+	public void UndoWhileTheBotThinksTakesBackThePlayersMove()
 	{
 		Run("bot hard", "cell 0 0");
 		string o = Run("cell 4 3; click undo");

@@ -4,7 +4,7 @@ using Xunit;
 public class MenuTests : Session
 {
 	[Fact]
-	public void M1_PanelsSlideBackAndEscapeOnTheExitPanelQuits()
+	public void PanelsSlideBackAndEscapeOnTheExitPanelQuits()
 	{
 		Assert.Contains("centre: settingPanel", Run("click settings"));
 		Assert.Contains("centre: informationPanel", Run("click info"));
@@ -19,13 +19,13 @@ public class MenuTests : Session
 	}
 
 	[Fact]
-	public void M2_TheQuitButtonQuits()
+	public void TheQuitButtonQuits()
 	{
 		Assert.Contains("(the game quits)", Run("click quitButton"));
 	}
 
 	[Fact]
-	public void M3_TheGraphicsSliderSetsTheLevelAndTheSparks()
+	public void TheGraphicsSliderSetsTheLevelAndTheSparks()
 	{
 		Assert.Contains("gfxLabel: \"med\"", Run("slide gfx 0.5"));
 		Assert.Contains("gfxLabel: \"high\"", Run("slide gfx 1"));
@@ -37,7 +37,7 @@ public class MenuTests : Session
 	}
 
 	[Fact]
-	public void M4_TheVolumeSlidersSetTheSources()
+	public void TheVolumeSlidersSetTheSources()
 	{
 		Assert.Contains("soundLabel: \"45%\"", Run("slide sound 0.456"));
 		Assert.Contains("click at 0.46", Run("click small"));
@@ -47,7 +47,7 @@ public class MenuTests : Session
 	}
 
 	[Fact]
-	public void M5_MuteSilencesTheGameAndShowsAtTheNextStart()
+	public void MuteSilencesTheGameAndShowsAtTheNextStart()
 	{
 		string o = Run("click mute");
 		Assert.Contains("shown: settingPanel/unmute", o);
@@ -64,7 +64,7 @@ public class MenuTests : Session
 	}
 
 	[Fact]
-	public void M7_TheReviewPromptCountsDownAndNeverKeepsItAway()
+	public void TheReviewPromptCountsDownAndNeverKeepsItAway()
 	{
 		for(int i = 0; i < 4; i++) Assert.DoesNotContain("Never", Run("menu"));
 		Assert.Equal(0, PlayerPrefs.GetInt("ReviewInt", 5));
@@ -85,7 +85,7 @@ public class MenuTests : Session
 	}
 
 	[Fact]
-	public void M8_TheRoomListFollowsTheServer()
+	public void TheRoomListFollowsTheServer()
 	{
 		Run("server off");
 		Assert.Contains("\"Couldn't connect\\nTrying again...\"", Run("menu"));
@@ -106,7 +106,7 @@ public class MenuTests : Session
 	}
 
 	[Fact]
-	public void M9_TheIntroPlaysOncePerRunAndNotWhenMuted()
+	public void TheIntroPlaysOncePerRunAndNotWhenMuted()
 	{
 		Assert.Contains("sound audioManager: intro at 0.3", game.first);
 		Assert.DoesNotContain("intro", Run("menu"));
