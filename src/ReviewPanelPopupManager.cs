@@ -22,7 +22,7 @@ public class ReviewPanelPopupManager : MonoBehaviour
 		if(reviewInt == 0){
 			reviewInt = -1; Show();
 		}else if(reviewInt == -1){
-			reviewInt = UnityEngine.Random.Range(10, 20);
+			reviewInt = Random.Range(10, 20);
 		}else if(reviewInt > 0){
 			reviewInt--;
 		}else{

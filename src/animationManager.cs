@@ -25,7 +25,6 @@ public class animationManager : MonoBehaviour {
 	static Vector3 left;
 	static Vector3 right;
 	static Vector3 center;
-	[SerializeField]
 	static GameObject gam;
 	static int direction;
 	static Vector3 hidePos;

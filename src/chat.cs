@@ -7,7 +7,6 @@ public class chat : MonoBehaviour {
 	[SerializeField]
 	GameObject[] chatEntryMessage;
 
-	[SerializeField]
 	public Material[] col;
 
 	[SerializeField]

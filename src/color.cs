@@ -28,56 +28,56 @@ public class color : MonoBehaviour {
 			switch(_color) {
 			case 0:
 				foreach(Transform child in t) {  
-					if(child.transform.name == "Sphere") {
+					if(child.name == "Sphere") {
 						child.GetComponent<MeshRenderer>().material = redColor;
 					}
 				}
 				break;
 			case 1:
 				foreach(Transform child in t) {  
-					if(child.transform.name == "Sphere") {
+					if(child.name == "Sphere") {
 						child.GetComponent<MeshRenderer>().material = blueColor;
 					}
 				}
 				break;
 			case 2:
 				foreach(Transform child in t) {  
-					if(child.transform.name == "Sphere") {
+					if(child.name == "Sphere") {
 						child.GetComponent<MeshRenderer>().material = yellowColor;
 					}
 				}
 				break;
 			case 3:
 				foreach(Transform child in t) {  
-					if(child.transform.name == "Sphere") {
+					if(child.name == "Sphere") {
 						child.GetComponent<MeshRenderer>().material = greenColor;
 					}
 				}
 				break;
 			case 4:
 				foreach(Transform child in t) {  
-					if(child.transform.name == "Sphere") {
+					if(child.name == "Sphere") {
 						child.GetComponent<MeshRenderer>().material = purpleColor;
 					}
 				}
 				break;
 			case 5:
 				foreach(Transform child in t) {  
-					if(child.transform.name == "Sphere") {
+					if(child.name == "Sphere") {
 						child.GetComponent<MeshRenderer>().material = orangeColor;
 					}
 				}
 				break;
 			case 6:
 				foreach(Transform child in t) {  
-					if(child.transform.name == "Sphere") {
+					if(child.name == "Sphere") {
 						child.GetComponent<MeshRenderer>().material = skyBlueColor;
 					}
 				}
 				break;
 			case 7:
 				foreach(Transform child in t) {  
-					if(child.transform.name == "Sphere") {
+					if(child.name == "Sphere") {
 						child.GetComponent<MeshRenderer>().material = whiteColor;
 					}
 				}

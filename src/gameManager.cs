@@ -784,14 +784,14 @@ public partial class gameManager : MonoBehaviour {
 			GameObject.Find("_PARAMS").GetComponent<mode>().winner = grid[ii,jj].itsColor;
 			int winnerx = grid[ii,jj].itsColor;
 
-			NGUITools.SetActiveChildren(GameObject.Find("UI Root (2D)").gameObject,true);
+			NGUITools.SetActiveChildren(GameObject.Find("UI Root (2D)"),true);
 			GameObject panel = GameObject.Find("UI Root (2D)").transform.FindChild("Camera").transform.FindChild("Anchor").FindChild("Panel").gameObject;
 
 			NGUITools.SetActive(panel.transform.FindChild("Label").gameObject,false);
 			NGUITools.SetActiveSelf(panel.transform.FindChild("winner").gameObject,true);
-			NGUITools.SetActiveSelf((panel.transform.FindChild("Sprite")).gameObject,true);
-			NGUITools.SetActiveSelf((panel.transform.FindChild("winner").FindChild("Back")).gameObject,true);
-			NGUITools.SetActiveSelf((panel.transform.FindChild("winner").FindChild("Restart")).gameObject,true);
+			NGUITools.SetActiveSelf(panel.transform.FindChild("Sprite").gameObject,true);
+			NGUITools.SetActiveSelf(panel.transform.FindChild("winner").FindChild("Back").gameObject,true);
+			NGUITools.SetActiveSelf(panel.transform.FindChild("winner").FindChild("Restart").gameObject,true);
 
 			GameObject winnerLabel = GameObject.Find("winner").transform.FindChild("winLabel").gameObject;
 
