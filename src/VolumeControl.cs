@@ -43,7 +43,6 @@ public class VolumeControl : MonoBehaviour
 		}
 		
 		// 0.456 shows as "45%" because the value is truncated.
-		int sliderValue = (int)(slider.sliderValue * 100);
-		label.text = sliderValue + "%";
+		label.text = (int)(slider.sliderValue * 100) + "%";
 	}
 }
