@@ -9,7 +9,7 @@ public class AutoBot : MonoBehaviour
 {
 	static int winColor = -1;
 	List<Vector2> cells;
-	List<Vector2> betterCells;
+	List<Vector2> fullBesideOpponentCells;
 	List<Vector2> bestCells;
 	List<Vector2> niceCells;
 	List<Vector2> stillNiceCells;
@@ -88,19 +88,19 @@ public class AutoBot : MonoBehaviour
 	/// </summary>
 	int HowManyLeft(int x, int y)
 	{
-		int n = GetComponent<gameManager>().grid[x, y].numBalls;
-		int m = 0;
+		int balls = GetComponent<gameManager>().grid[x, y].numBalls;
+		int capacity = 0;
 		
 		if((x + 1 == gameManager.maxX || x == 0) && (y + 1 == gameManager.maxY || y == 0))
 		{
-			m = 1;
+			capacity = 1;
 		}else if(x + 1 == gameManager.maxX || x == 0 || y + 1 == gameManager.maxY  || y == 0){
-			m = 2;
+			capacity = 2;
 		}else{
-			m = 3;
+			capacity = 3;
 		}
 		
-		return m - n;
+		return capacity - balls;
 	}
 	
 	/// <summary>
@@ -136,10 +136,10 @@ public class AutoBot : MonoBehaviour
 	}
 	
 	/// <summary>
-	/// Scores a non-empty cell from 0 to 4, where a higher score means a stronger move. A cell that
-	/// is already full scores 0 here, because FindCell handles full cells separately.
+	/// Scores an empty or own cell from 0 to 4, where a higher score means a stronger move. A cell
+	/// that is already full scores 0 here, because FindCell handles full cells separately.
 	/// </summary>
-	int IsCellNice(int x, int y)
+	int HowNice(int x, int y)
 	{
 		int howManyLeft = 0;
 		
@@ -241,12 +241,12 @@ public class AutoBot : MonoBehaviour
 	/// <summary>
 	/// All lists are rebuilt on every call. Tier order is: capture a full opponent neighbour by
 	/// bursting, then scores 4, 3, 2 and 1, then full cells beside any opponent cell, then any
-	/// non-empty cell.
+	/// empty or own cell.
 	/// </summary>
 	Vector2 FindCell()
 	{
 		cells = new List<Vector2>();
-		betterCells = new List<Vector2>();
+		fullBesideOpponentCells = new List<Vector2>();
 		bestCells = new List<Vector2>();
 		niceCells = new List<Vector2>();
 		stillNiceCells = new List<Vector2>();
@@ -265,19 +265,19 @@ public class AutoBot : MonoBehaviour
 				 	(AboutToBurst(i, j + 1) && GetComponent<gameManager>().grid[i, j + 1].itsColor == 0) ||
 				 	(AboutToBurst(i, j - 1) && GetComponent<gameManager>().grid[i, j - 1].itsColor == 0))){
 					bestCells.Add(new Vector2(i, j));
-				}else if(IsCellNice(i, j) == 4){
+				}else if(HowNice(i, j) == 4){
 					
 					niceCells.Add(new Vector2(i, j));
 				
-				}else if(IsCellNice(i, j) == 3){
+				}else if(HowNice(i, j) == 3){
 
 					stillNiceCells.Add(new Vector2(i, j));
 				
-				}else if(IsCellNice(i, j) == 2){
+				}else if(HowNice(i, j) == 2){
 					
 					cornerCells.Add(new Vector2(i, j));
 					
-				}else if(IsCellNice(i, j) == 1){
+				}else if(HowNice(i, j) == 1){
 				
 					stillStillNiceCells.Add(new Vector2(i, j));
 
@@ -286,11 +286,11 @@ public class AutoBot : MonoBehaviour
 				         (j + 1 < gameManager.maxY && GetComponent<gameManager>().grid[i, j + 1].itsColor == 0) ||
 				         (j - 1 >= 0 && GetComponent<gameManager>().grid[i, j - 1].itsColor == 0))){
 
-					betterCells.Add(new Vector2(i, j));
+					fullBesideOpponentCells.Add(new Vector2(i, j));
 
 				}
 				
-				// Any non-empty cell is a legal fallback. cells must be non-empty or
+				// Any empty or own cell is a legal fallback. cells must be non-empty or
 				// Random.Range(0, 0) returns 0 and indexing throws.
 				if(GetComponent<gameManager>().grid[i, j].itsColor != 0){
 					cells.Add(new Vector2(i, j));
@@ -311,8 +311,8 @@ public class AutoBot : MonoBehaviour
 				return cornerCells[Random.Range(0, cornerCells.Count)];
 			}else if(stillStillNiceCells.Count != 0 && Random.Range(0, 3) < 2){
 				return stillStillNiceCells[Random.Range(0, stillStillNiceCells.Count)];
-			}else if(Random.Range(0, 4) == 0 && betterCells.Count != 0){
-				return betterCells[Random.Range(0, betterCells.Count)];
+			}else if(Random.Range(0, 4) == 0 && fullBesideOpponentCells.Count != 0){
+				return fullBesideOpponentCells[Random.Range(0, fullBesideOpponentCells.Count)];
 			}else{
 				return cells[Random.Range(0, cells.Count)];
 			}

@@ -14,10 +14,10 @@ public partial class gameManager : MonoBehaviour {
 	{
 		public int numBalls;
 		public int itsColor;
-		public cellInfo(int x, int y)
+		public cellInfo(int balls, int ownerColor)
 		{
-			numBalls = x;
-			itsColor = y;
+			numBalls = balls;
+			itsColor = ownerColor;
 		}
 	}
 	
@@ -213,11 +213,11 @@ public partial class gameManager : MonoBehaviour {
 	/// <summary>
 	/// Vector3 is a struct passed by value, so the scaling here never reaches the caller's vector.
 	/// </summary>
-	private void enlarge(Vector3 matrix)
+	private void enlarge(Vector3 vector)
 	{
-		matrix.x *= 3;
-		matrix.y *= 3;
-		matrix.z *= 3;
+		vector.x *= 3;
+		vector.y *= 3;
+		vector.z *= 3;
 	}
 	
 	/// <summary>
@@ -782,7 +782,7 @@ public partial class gameManager : MonoBehaviour {
 			}
 			
 			GameObject.Find("_PARAMS").GetComponent<mode>().winner = grid[ii,jj].itsColor;
-			int winnerx = grid[ii,jj].itsColor;
+			int winner = grid[ii,jj].itsColor;
 
 			NGUITools.SetActiveChildren(GameObject.Find("UI Root (2D)"),true);
 			GameObject panel = GameObject.Find("UI Root (2D)").transform.FindChild("Camera").transform.FindChild("Anchor").FindChild("Panel").gameObject;
@@ -810,7 +810,7 @@ public partial class gameManager : MonoBehaviour {
 				// shown, so it is not announced twice.
 				if(AutoBot.tDone!=0) return;
 				// Colour 1 is the side whose win gets the happy face.
-				if(winnerx==1)
+				if(winner==1)
 				{
 					thinkingLbl.GetComponent<UILabel>().text = ":D";
 				}
@@ -819,7 +819,7 @@ public partial class gameManager : MonoBehaviour {
 					thinkingLbl.GetComponent<UILabel>().text = ">:(";
 				}
 				NGUITools.SetActive(thinkingLbl,true);
-				AutoBot.WhoWon(winnerx);
+				AutoBot.WhoWon(winner);
 				AutoBot.tDone = 0.5f;
 			}
 			
