@@ -355,8 +355,9 @@ public class AutoBot : MonoBehaviour
 		NGUITools.SetActive(thinking.gameObject, false);
 		undo.GetComponent<UIButton>().isEnabled = false;
 
-		if(GameObject.Find("volume") == null) { }
-		else GetComponent<clickManager>().canClick = false;
+		// The quit prompt's volume slider is found only while the prompt is open, and the board then
+		// stays closed.
+		if(GameObject.Find("volume") != null) GetComponent<clickManager>().canClick = false;
 
 	}
 

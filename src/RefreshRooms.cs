@@ -35,7 +35,7 @@ public class RefreshRooms : Photon.PunBehaviour
 
 			playersOnline.text = string.Format("{0:0000}", playerCount);
 			tPlayers -= Time.deltaTime;
-			// The count refreshes every frame for the first 0.5 s, then once every 5 s thereafter.
+			// tPlayers is set back to 5 whenever it runs out, so the count is refreshed every frame.
 			if(tPlayers <= 0){
 				tPlayers = 5;
 			}
@@ -58,7 +58,7 @@ public class RefreshRooms : Photon.PunBehaviour
 			Physics.Raycast(UICamera.mainCamera.ScreenPointToRay(Input.mousePosition), out rayHit);
 
 			if(rayHit.transform != null){
-				if(roomsObj.Contains(rayHit.transform.gameObject) && roomsObj.Contains(rayHit.transform.gameObject))
+				if(roomsObj.Contains(rayHit.transform.gameObject))
 					 mouseDownObj = rayHit.transform.gameObject;
 			}
 		}

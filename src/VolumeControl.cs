@@ -36,10 +36,6 @@ public class VolumeControl : MonoBehaviour
  				// sets it to 0.15.
  				GameObject.Find("audioManager").GetComponents<AudioSource>()[1].volume = mode.musicVol * 0.3f;
 			}
-
-			if(GameObject.Find("music").GetComponent<AudioSource>() != null){
-				GameObject.Find("music").GetComponent<AudioSource>().volume = mode.musicVol;
-			}
 		}
 		
 		// 0.456 shows as "45%" because the value is truncated.

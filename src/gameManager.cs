@@ -785,7 +785,7 @@ public partial class gameManager : MonoBehaviour {
 			int winner = grid[ii,jj].itsColor;
 
 			NGUITools.SetActiveChildren(GameObject.Find("UI Root (2D)"),true);
-			GameObject panel = GameObject.Find("UI Root (2D)").transform.FindChild("Camera").transform.FindChild("Anchor").FindChild("Panel").gameObject;
+			GameObject panel = GameObject.Find("UI Root (2D)").transform.FindChild("Camera").FindChild("Anchor").FindChild("Panel").gameObject;
 
 			NGUITools.SetActive(panel.transform.FindChild("Label").gameObject,false);
 			NGUITools.SetActiveSelf(panel.transform.FindChild("winner").gameObject,true);
