@@ -1,3 +1,4 @@
+using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -112,7 +113,7 @@ public class MenuTests : Session
 		Assert.DoesNotContain("intro", Run("menu"));
 		Assert.Contains("slide", Run("click settings"));
 		Assert.Contains("back", Run("key escape"));
-		typeof(guiAudioManager).GetField("hooterPlayed", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, false);
+		typeof(guiAudioManager).GetField("hooterPlayed", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, false);
 		Run("click mute");
 		Assert.DoesNotContain("intro", Run("menu"));
 	}

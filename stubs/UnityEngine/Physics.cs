@@ -1,6 +1,8 @@
 // Stand-in for Unity's physics queries and camera (Collider, Physics, Ray, RaycastHit, Camera):
 // every collider is a sphere of a given radius around its object, enough for the board's ray and
 // overlap tests.
+using System.Collections.Generic;
+
 namespace UnityEngine
 {
 	public class Collider : Component
@@ -22,9 +24,9 @@ namespace UnityEngine
 
 	public static class Physics
 	{
-		static System.Collections.Generic.List<Collider> Live()
+		static List<Collider> Live()
 		{
-			System.Collections.Generic.List<Collider> list = new System.Collections.Generic.List<Collider>();
+			List<Collider> list = new List<Collider>();
 			foreach(GameObject g in Engine.All())
 				foreach(Collider c in g.GetComponents<Collider>()) if(c.enabled && g.activeInHierarchy) list.Add(c);
 			return list;
@@ -50,7 +52,7 @@ namespace UnityEngine
 
 		public static Collider[] OverlapSphere(Vector3 position, float radius)
 		{
-			System.Collections.Generic.List<Collider> list = new System.Collections.Generic.List<Collider>();
+			List<Collider> list = new List<Collider>();
 			foreach(Collider c in Live())
 			{
 				Vector3 d = c.transform.position - position;
