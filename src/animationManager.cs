@@ -26,7 +26,6 @@ public class animationManager : MonoBehaviour {
 	static Vector3 right;
 	static Vector3 center;
 	static GameObject gam;
-	static int direction;
 	static Vector3 hidePos;
 	static GameObject start;
 	static GameObject online;
@@ -112,12 +111,11 @@ public class animationManager : MonoBehaviour {
 			return;
 		hidePanel = hp;
 		showPanel = sp;
-		direction = dir;
 		NGUITools.SetActive(start, true);
 		NGUITools.SetActive(online, false);
 		NGUITools.SetActive(offline, false); 
 		// Any dir other than 0, 1 or 2 keeps the previous hidePos.
-		switch(direction) {
+		switch(dir) {
 		case 0: hidePos = down; break;
 		case 1: hidePos = left; break;
 		case 2: hidePos = right; break;
